@@ -1,0 +1,7 @@
+namespace PrismApp.Contract.Dialog
+{
+  public interface IAppClose
+  {
+    bool ShowMessage(string text);
+  }
+}

@@ -1,0 +1,7 @@
+namespace PrismApp.Contract.Dialog
+{
+  public interface IGetFile
+  {
+    string OpenFile(string titel);
+  }
+}

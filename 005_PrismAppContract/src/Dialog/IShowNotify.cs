@@ -1,0 +1,7 @@
+namespace PrismApp.Contract.Dialog
+{
+  public interface IShowNotify
+  {
+    void ShowMessage(string text, string typ);
+  }
+}
