@@ -864,7 +864,7 @@ namespace mailViewModel
                     // already held stay in use.
                     try
                     {
-                        _csvImport = NotificationBase.Load<csvOptionen>(cFileName);
+                        _csvImport = NotificationBase.Load<csvOptionen>(cFileName) ?? _csvImport;
                         int anzImport = csvImport.ConfigImports.Count;
                     }
                     catch
@@ -2021,12 +2021,8 @@ namespace mailViewModel
 
             // Reverting reloads the project list and the project from disk, which discards unsaved
             // changes.
-            _projekte = Projekte.Create(Lokal.CurrentMail.Dir);
+            _projekte.Requerry(Lokal.CurrentMail.Dir);
             _projekte.SelectedYear = prjJahr;
-            if (_projekte.Projects != null)
-            {
-                prjName = _projekte.Projects[0];
-            }
 
             RaisePropertyChanged(nameof(Titel));
 
@@ -2070,7 +2066,6 @@ namespace mailViewModel
 				RaisePropertyChanged(nameof(Projekte.Jahre));				RaisePropertyChanged(nameof(Projekte.SelectedYear));                RaisePropertyChanged(nameof(Projekte.SelectedProjekt));
 				
                 // Letztes Projekt setzen
-				this._projekte = Projekte.Create(this.Lokal.CurrentMail.Dir);
 				// When this name matches no project of the year, SelectProjekt takes the year's
 				// first remaining project. With none left in that year, no other project is
 				// loaded.
@@ -2090,9 +2085,9 @@ namespace mailViewModel
             // and runs with its own folder as working directory.
             string param = "InfoMail=" + CurrentProject.ProjektPfad;
 
-            if (Lokal.CurrentMail.Optionen.Argument.Length > 0)
+            if (Lokal.Argument.Length > 0)
             {
-                param += " " + Lokal.CurrentMail.Optionen.Argument;
+                param += " " + Lokal.Argument;
             }
 
             string Directory = System.IO.Path.GetDirectoryName(Lokal.ImportProg);

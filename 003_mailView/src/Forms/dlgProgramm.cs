@@ -463,6 +463,7 @@ namespace mailView.Forms
 
             for (int i = 0;i < My.Styles.Namen.Count ; i++)
             {
+                this.listTemplate.Items.Add(My.Styles.Namen[i]);
             }
 
             // With no templates listed, the HTML and file boxes are cleared so the preview button
@@ -481,6 +482,10 @@ namespace mailView.Forms
 
         private void listTemplate_SelectedIndexChanged(object sender, EventArgs e)
         {
+            string Vorlage = this.listTemplate.SelectedItem?.ToString() ?? "";
+            this.txtHTML.Text = Vorlage.Length > 0 ? My.Styles.GetHtmlFile(Vorlage) : "";
+            string Dir = Vorlage.Length > 0 ? My.Styles.GetDir(Vorlage) : "";
+            this.txtDatei.Text = System.IO.Directory.Exists(Dir) ? System.IO.Directory.GetFiles(Dir, "*.txt").OrderBy(f => f).FirstOrDefault() ?? "" : "";
         }
 
 

@@ -1,0 +1,9 @@
+namespace PrismApp.Contract
+{
+  /// <summary>
+  /// Marks the status bar view.
+  /// </summary>
+  public interface IAppStatusBar
+  {
+  }
+}

@@ -1,0 +1,9 @@
+namespace PrismApp.Contract
+{
+  /// <summary>
+  /// Marks the search bar view.
+  /// </summary>
+  public interface ISearchBar
+  {
+  }
+}
