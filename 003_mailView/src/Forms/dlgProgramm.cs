@@ -482,10 +482,12 @@ namespace mailView.Forms
 
         private void listTemplate_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string Vorlage = this.listTemplate.SelectedItem?.ToString() ?? "";
-            this.txtHTML.Text = Vorlage.Length > 0 ? My.Styles.GetHtmlFile(Vorlage) : "";
-            string Dir = Vorlage.Length > 0 ? My.Styles.GetDir(Vorlage) : "";
-            this.txtDatei.Text = System.IO.Directory.Exists(Dir) ? System.IO.Directory.GetFiles(Dir, "*.txt").OrderBy(f => f).FirstOrDefault() ?? "" : "";
+            string Vorlage = this.listTemplate.SelectedItem?.ToString();
+            if (Vorlage != null)
+            {
+                this.txtHTML.Text = My.Styles.GetHtmlFile(Vorlage);
+                this.txtDatei.Text = System.IO.Directory.GetFiles(My.Styles.GetDir(Vorlage), "*.txt").OrderBy(f => f).FirstOrDefault() ?? "";
+            }
         }
 
 
