@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using InfoMail.Contract;
 using InfoMail.Model;
-using mailView.Dialog;
 using PrismApp.View.Dialog;
 using Xunit;
 
@@ -82,7 +81,7 @@ namespace InfoMail.Tests
         }
 
         [Fact]
-        public void ProgrammDialog_ZeigtVorlagenUndSpeichertOptionen()
+        public void Programmeinstellungen_ZeigenVorlagenUndSpeichernOptionen()
         {
             using ( var u = new MailUmgebung() )
             {
@@ -120,7 +119,7 @@ namespace InfoMail.Tests
                     Control<Button>( f, "cmdOK" ).PerformClick();
                 } );
 
-                Assert.True( new ProgrammDialog().ShowDialog( vm ) );
+                vm.DoEditProg.Execute();
                 Assert.Equal( "smtp.alt.de", server );
                 Assert.Equal( new[] { "Leer", "Standard" }, vorlagen );
                 Assert.Equal( Path.Combine( vorlage, "Info.html" ), html );

@@ -93,10 +93,17 @@ namespace InfoMail.Tests
                 u.Konfig( "A" );
                 var vm = u.ViewModel( "A" );
 
-                Assert.Equal( "", vm.TestLizenz( "kunde@firma.example", "1234-5678-9012-3456", vm.AktVersion.Major ) );
-                Assert.True( vm.GetLizenz( "Kunde", "kunde@firma.example", "1234-5678-9012-3456" ) );
+                u.Dialoge.Fenster = dlg =>
+                {
+                    Assert.Equal( "", dlg.TestLizenz( "kunde@firma.de", "1234-5678-9012-3456", dlg.AktVersion.Major ) );
+                    Assert.True( dlg.GetLizenz( "Kunde", "kunde@firma.de", "1234-5678-9012-3456" ) );
+                    return true;
+                };
+                vm.DoRegister.Execute();
+
+                Assert.Equal( "Konfigdatei gespeichert", vm.StatusBar.InfoText );
                 Assert.Equal( "", vm.Lokal.CurrentMail.Optionen.LizNummer );
-                Assert.True( vm.Lokal.CurrentMail.Optionen.Demo );
+                Assert.Contains( "DEMO", vm.Titel );
             }
         }
     }

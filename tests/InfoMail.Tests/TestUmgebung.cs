@@ -10,6 +10,7 @@ using System.Threading;
 using CommonServiceLocator;
 using InfoMail.Contract;
 using InfoMail.Model;
+using mailView.Dialog;
 using mailViewModel;
 using Prism.Unity;
 using PrismApp.Contract.Dialog;
@@ -24,7 +25,7 @@ namespace InfoMail.Tests
     /// <summary>
     /// Answers the dialogs the view model asks through the service locator, as the test sets them.
     /// </summary>
-    public class Dialoge : IAppQuestion, IGetString, IOpenFile, IOpenFolder, IColumnMappingDialog
+    public class Dialoge : IAppQuestion, IGetString, IOpenFile, IOpenFolder, IColumnMappingDialog, IRegistrierDialog
     {
         public bool Antwort = true;
         public string Text;
@@ -32,6 +33,7 @@ namespace InfoMail.Tests
         public string Ordner;
         public Func<csvMapping, csvMapping> Mapping = m => m;
         public List<string> Fragen = new List<string>();
+        public Func<IInfoMailViewModel, bool> Fenster = vm => true;
 
         public bool ShowMessage( string text, string caption = "Frage" )
         {
@@ -46,6 +48,8 @@ namespace InfoMail.Tests
         string IOpenFolder.ShowDialog( string title, string text, string start ) => Ordner;
 
         public csvMapping ShowDialog( csvMapping Mapping ) => this.Mapping( Mapping );
+
+        public bool ShowDialog( IInfoMailViewModel viewModel ) => Fenster( viewModel );
     }
 
     /// <summary>
@@ -122,6 +126,8 @@ namespace InfoMail.Tests
             container.RegisterInstance<IOpenFile>( Dialoge );
             container.RegisterInstance<IOpenFolder>( Dialoge );
             container.RegisterInstance<IColumnMappingDialog>( Dialoge );
+            container.RegisterInstance<IRegistrierDialog>( Dialoge );
+            container.RegisterType<IProgrammDialog, ProgrammDialog>();
             ServiceLocator.SetLocatorProvider( () => new UnityServiceLocatorAdapter( container ) );
 
             var vm = new InfoMailViewModel();
