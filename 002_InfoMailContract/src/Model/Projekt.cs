@@ -67,11 +67,11 @@ namespace InfoMail.Model
         }
 
         /// <summary>
-        /// Save() writes to the MailInfo.pmx of the project folder.
+        /// Save() writes to the MailInfo.pmx of the project folder; without a folder nothing.
         /// </summary>
         protected override string KonfigDatei()
         {
-            return Path.Combine( ProjektPfad, IM_Defines.PRJ_DATEI );
+            return ProjektPfad.Length > 0 ? Path.Combine( ProjektPfad, IM_Defines.PRJ_DATEI ) : "";
         }
 
         /// <summary>

@@ -8,8 +8,8 @@ namespace InfoMail.Model
 {
     /// <summary>
     /// Years and projects of a mail directory: &lt;mail dir&gt;\&lt;year&gt;\&lt;project&gt;\MailInfo.pmx.
-    /// Choosing a year fills Projects; choosing a project raises PropertyChanged "SelectedProjekt",
-    /// on which the view model loads it.
+    /// Choosing another year fills Projects and clears SelectedProjekt; choosing a project raises
+    /// PropertyChanged "SelectedProjekt", on which the view model loads it.
     /// </summary>
     public class Projekte : NotificationBase
     {
@@ -34,8 +34,10 @@ namespace InfoMail.Model
             get => _selectedYear;
             set
             {
-                SetProperty( ref _selectedYear, value );
+                var neu = SetProperty( ref _selectedYear, value );
                 Projects = ProjekteVon( value ).ToArray();
+                if ( neu )
+                    SelectedProjekt = "";
             }
         }
 
