@@ -21,7 +21,6 @@ namespace InfoMail.Model.CSV
         {
             Seperator = default( char );
             Felder = new List<string>();
-            FeldNamen = new List<string>();
             Bezeichnung = "";
             Data = null;
             _zeilen = new string[0];
@@ -59,7 +58,6 @@ namespace InfoMail.Model.CSV
                 {
                     var name = OhneQuotes( feld );
                     Felder.Add( name );
-                    FeldNamen.Add( name );
                     Data.Columns.Add( name, typeof( string ) );
                 }
 
@@ -104,7 +102,7 @@ namespace InfoMail.Model.CSV
 
         public List<string> Felder { get; private set; } = new List<string>();
 
-        public List<string> FeldNamen { get; private set; } = new List<string>();
+        public List<string> FeldNamen => Felder;
 
         /// <summary>
         /// Die Kopfzeile; kennzeichnet das Layout für gespeicherte Zuordnungen.

@@ -14,10 +14,6 @@ namespace InfoMail.Model
     [XmlRoot( "csvMapping" )]
     public class csvMapping : NotificationBase
     {
-        public csvMapping()
-        {
-        }
-
         public string Bezeichnung
         {
             get => _bezeichnung;
@@ -39,54 +35,31 @@ namespace InfoMail.Model
         public string Firma
         {
             get => _firma;
-            set
-            {
-                if ( SetProperty( ref _firma, value ) )
-                    FireEvent( nameof( Empty ) );
-            }
+            set => SetProperty( ref _firma, value );
         }
 
         public string Anrede
         {
             get => _anrede;
-            set
-            {
-                if ( SetProperty( ref _anrede, value ) )
-                    FireEvent( nameof( Empty ) );
-            }
+            set => SetProperty( ref _anrede, value );
         }
 
         public string Vorname
         {
             get => _vorname;
-            set
-            {
-                if ( SetProperty( ref _vorname, value ) )
-                    FireEvent( nameof( Empty ) );
-            }
+            set => SetProperty( ref _vorname, value );
         }
 
         public string Name
         {
             get => _name;
-            set
-            {
-                if ( SetProperty( ref _name, value ) )
-                    FireEvent( nameof( Empty ) );
-            }
+            set => SetProperty( ref _name, value );
         }
 
         public string EMail
         {
             get => _email;
-            set
-            {
-                if ( SetProperty( ref _email, value ) )
-                {
-                    FireEvent( nameof( HasMail ) );
-                    FireEvent( nameof( Empty ) );
-                }
-            }
+            set => SetProperty( ref _email, value );
         }
 
         /// <summary>

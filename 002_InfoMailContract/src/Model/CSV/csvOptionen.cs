@@ -16,10 +16,6 @@ namespace InfoMail.Model
     [XmlRoot( "csvOptionen" )]
     public class csvOptionen : NotificationBase
     {
-        public csvOptionen()
-        {
-        }
-
         public List<csvMapping> ConfigImports
         {
             get => _configImports;
