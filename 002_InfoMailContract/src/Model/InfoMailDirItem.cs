@@ -27,11 +27,6 @@ namespace InfoMail.Model
         [XmlIgnore]
         public MailOptionen Optionen { get; set; } = new MailOptionen();
 
-        public override string ToString()
-        {
-            return Key + " = " + Dir;
-        }
-
         #region private Definitionen
 
         private string _key = "";

@@ -130,7 +130,10 @@ namespace InfoMail.Model
             return weg.Count;
         }
 
-        private static string ErsteDatei( string Pfad, string Muster )
+        /// <summary>
+        /// The alphabetically first file of the folder matching the pattern, "" when none.
+        /// </summary>
+        internal static string ErsteDatei( string Pfad, string Muster )
         {
             return Directory.GetFiles( Pfad, Muster ).OrderBy( f => f ).FirstOrDefault() ?? "";
         }

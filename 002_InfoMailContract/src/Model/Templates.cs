@@ -51,10 +51,7 @@ namespace InfoMail.Model
         public string GetHtmlFile( string Name )
         {
             var dir = GetDir( Name );
-            if ( !Directory.Exists( dir ) )
-                return "";
-
-            return Directory.GetFiles( dir, "*.htm*" ).OrderBy( f => f ).FirstOrDefault() ?? "";
+            return Directory.Exists( dir ) ? Projekt.ErsteDatei( dir, "*.htm*" ) : "";
         }
 
         #region private Definitionen
