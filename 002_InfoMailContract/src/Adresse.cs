@@ -106,7 +106,7 @@ namespace InfoMail.Contract
         {
             var d = "";
             d += "   " + MAIL_STATUS;
-            return XNach() + "=" + EMAIL + d.Trim();
+            return XNach() + "=" + EMAIL + d.TrimEnd();
         }
 
         /// <summary>

@@ -845,9 +845,8 @@ namespace InfoMail.Contract
           GlobalError = "!" + ex.Message;
         }
       }
-      // The new T made above is never returned, so callers get null both when the file is missing
-      // and when it fails to load.
-      return default(T);
+      // A missing file or one that fails to load gives the new T made above.
+      return ret;
     }
 
     #region PropertyChanged 

@@ -188,11 +188,16 @@ namespace InfoMail.Contract
             var xAdr = new MailAddress( EMail );
 
             foreach ( var ll in Liste )
-            {
-                var xLine = new MailAddress( ll.EMAIL );
-                if ( xLine.Address.Length > 0 && xLine.Address.ToUpper() == xAdr.Address.ToUpper() )
-                    return true;
-            }
+                try
+                {
+                    var xLine = new MailAddress( ll.EMAIL );
+                    if ( xLine.Address.Length > 0 && xLine.Address.ToUpper() == xAdr.Address.ToUpper() )
+                        return true;
+                }
+                catch
+                {
+                    // Ein leerer oder ungültiger Eintrag der Liste passt zu keiner Adresse.
+                }
 
             return false;
         }

@@ -651,7 +651,6 @@ namespace mailViewModel
                     {
                         if (itm.ID == value.ID)
                         {
-                            _currentAdress = value;
                             SetProperty(ref _currentAdress, value);
                             RaisePropertyChanged(nameof(AdressenStatus));
                             if (DoAdresseReset != null) DoAdresseReset.RaiseCanExecuteChanged();
@@ -860,11 +859,10 @@ namespace mailViewModel
                     // csvImport
 
                     string cFileName = Path.Combine(Lokal.CurrentMail.Dir, "csvImport.Config");
-                    // A missing or unreadable csvImport.Config is ignored, and the import settings
-                    // already held stay in use.
+                    // A missing or unreadable csvImport.Config gives empty import settings.
                     try
                     {
-                        _csvImport = NotificationBase.Load<csvOptionen>(cFileName) ?? _csvImport;
+                        _csvImport = NotificationBase.Load<csvOptionen>(cFileName);
                         int anzImport = csvImport.ConfigImports.Count;
                     }
                     catch
@@ -962,7 +960,7 @@ namespace mailViewModel
             _projekte.PropertyChanged += _projekte_PropertyChanged;
 
             Projekte.SelectedYear = Jahr;
-            if (Projekte.Projects != null)
+            if (Projekte.Projects != null && Projekte.Projects.Length > 0)
             {
                 Projekte.SelectedProjekt = Projekte.Projects[0];
                 return true;
@@ -1349,7 +1347,7 @@ namespace mailViewModel
 				Lokal.DirItems = null;
 				Lokal.DirItems = lst;
 
-				if (Lokal.DirItems.Count > 0 && Lokal.DirItems.Contains(Lokal.CurrentMail))
+				if (Lokal.DirItems.Count > 0 && !Lokal.DirItems.Contains(Lokal.CurrentMail))
 				{
 					Lokal.SetCurrentMail(Lokal.DirItems[0].Key);
 				}
@@ -1431,7 +1429,7 @@ namespace mailViewModel
 
         private void cmdSaveOptionen()
         {
-            this.CurrentProject.Save();
+            this.Lokal.CurrentMail.Optionen.Save("");
         }
 
         private bool canSaveOptionen()
@@ -1527,7 +1525,7 @@ namespace mailViewModel
                         this.csvImport.ConfigImports.Add(lst1);
                     }
 
-                    this.csvImport.LastImportFile = "A";
+                    this.csvImport.LastImportFile = this.csvImport.AktImportFile;
 
                     string pFile = Path.Combine(Lokal.CurrentMail.Optionen.Root, "csvImport.Config");
                     this.csvImport.Save(pFile);
@@ -1666,7 +1664,7 @@ namespace mailViewModel
                     if (importMapping.Name.Length > 0)      { adr.NAME = _CSV.Data.Rows[i][importMapping.Name].ToString(); }
                     if (importMapping.EMail.Length > 0)     { adr.EMAIL = _CSV.Data.Rows[i][importMapping.EMail].ToString(); }
 
-                    if (adr.EMAIL.Length > 0)
+                    if (adr.EMAIL?.Length > 0)
                     {
                         if (IM_Util.MailTest(adr.EMAIL) == true)
                         {
@@ -2067,9 +2065,13 @@ namespace mailViewModel
 				
                 // Letztes Projekt setzen
 				// When this name matches no project of the year, SelectProjekt takes the year's
-				// first remaining project. With none left in that year, no other project is
-				// loaded.
-				this.SelectProjekt(name, jahr);
+				// first remaining project. With none left in that year, the last year's last
+				// project is loaded, as in LoadConfig.
+				if (!this.SelectProjekt(name, jahr))
+				{
+					Projekte.SelectedYear = Projekte.GetLastYear();
+					Projekte.SelectedProjekt = Projekte.GetLastProjekt();
+				}
 			}
         }
 
@@ -2081,9 +2083,10 @@ namespace mailViewModel
 
         private void cmdImportAdressen()
         {
-            // The program receives "InfoMail=<project folder>" plus the configured extra argument,
-            // and runs with its own folder as working directory.
-            string param = "InfoMail=" + CurrentProject.ProjektPfad;
+            // The program receives "InfoMail=<project folder>", quoted so that a folder with
+            // spaces stays one argument, plus the configured extra argument, and runs with its own
+            // folder as working directory.
+            string param = "InfoMail=\"" + CurrentProject.ProjektPfad + "\"";
 
             if (Lokal.Argument.Length > 0)
             {
@@ -2144,6 +2147,10 @@ namespace mailViewModel
             {
                 iExitCode = 0;
             }
+            finally
+            {
+                oProcess?.Dispose();
+            }
             return iExitCode;
         }
 
@@ -2185,8 +2192,9 @@ namespace mailViewModel
 		{
 			try
 			{
-				// Failures to start the editor are ignored.
-				ProcessStartInfo start = new ProcessStartInfo(Lokal.TextEditor, CurrentProject.DateiTXT);
+				// Failures to start the editor are ignored. The file is quoted so that a path with
+				// spaces stays one argument.
+				ProcessStartInfo start = new ProcessStartInfo(Lokal.TextEditor, "\"" + CurrentProject.DateiTXT + "\"");
 				Process.Start(start);
 			}
 			catch
@@ -2208,8 +2216,15 @@ namespace mailViewModel
 
 		private void cmdEditHTML()
 		{
-			ProcessStartInfo start = new ProcessStartInfo(Lokal.HtmlEditor, CurrentProject.DateiHTML);
-			Process.Start(start);
+			try
+			{
+				// As for the text editor: failures to start are ignored, the file is quoted.
+				ProcessStartInfo start = new ProcessStartInfo(Lokal.HtmlEditor, "\"" + CurrentProject.DateiHTML + "\"");
+				Process.Start(start);
+			}
+			catch
+			{
+			}
 		}
 
         private void cmdPrintHTML()
@@ -2415,9 +2430,9 @@ namespace mailViewModel
 
         private bool canMail()
         {
-            // Bulk sending needs an SMTP server, an existing HTML file and at least one address.
-            // Statuses are checked only when the batch is built.
-            if (CurrentProject != null)
+            // Bulk sending needs an SMTP server, an existing HTML file and at least one address,
+            // and no bulk run still busy. Statuses are checked only when the batch is built.
+            if (CurrentProject != null && !this.worker.IsBusy)
             {
                 if (Lokal.CurrentMail.Optionen.SmtpServer.Length == 0)
                 {
@@ -2471,7 +2486,7 @@ namespace mailViewModel
                 }
             }
 
-            if (workAdr.Count == 0)
+            if (Adressen.Count == 0)
             {
                 this.StatusBar.InfoText = "Keine Adressen vorhanden";
                 return;
@@ -2514,9 +2529,9 @@ namespace mailViewModel
                 this.worker.RunWorkerCompleted += worker_RunWorkerCompleted;
                 this.worker.ProgressChanged += new ProgressChangedEventHandler(worker_ProgressChanged);
                 this.worker.WorkerReportsProgress = true;
-                // RunWorkerAsync throws InvalidOperationException while a previous run is still
-                // busy.
+                // canMail is false until the run has completed.
                 this.worker.RunWorkerAsync();
+                DoAllMail.RaiseCanExecuteChanged();
                 // -1 never equals a computed percentage, so the first progress callback of the run
                 // is always reported.
                 this.alt = -1;
@@ -2584,11 +2599,9 @@ namespace mailViewModel
             finally
             {
                 // This runs even when StartMail throws. The report then carries the exception
-                // text, and the address list is still saved and reloaded.
+                // text. The address list is saved and reloaded on the UI thread, in
+                // worker_RunWorkerCompleted.
                 this.SendMyResult(sError, anz, erfolg);
-
-                SaveAdressen();
-                LoadAdressen();
             }
         }
 
@@ -2631,6 +2644,10 @@ namespace mailViewModel
         /// </summary>
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+			SaveAdressen();
+			LoadAdressen();
+			DoAllMail.RaiseCanExecuteChanged();
+
 			StatusBar.IsProgressVisible = false;
 			StatusBar.ProgressMinimum = 0;
 			StatusBar.ProgressMaximum = 100;
@@ -2679,17 +2696,18 @@ namespace mailViewModel
         {
             List<vCard> lst = new List<vCard>();
 
-            StreamReader Datei = new StreamReader(dateiName);
-
-            while (!Datei.EndOfStream)
+            using (StreamReader Datei = new StreamReader(dateiName))
             {
-                // Each constructor call reads one card from the current stream position. The loop
-                // runs until the file is exhausted, so a file with several cards yields several
-                // entries.
-                vCard tmp = new vCard(Datei);
-                if (tmp != null)
+                while (!Datei.EndOfStream)
                 {
-                    lst.Add(tmp);
+                    // Each constructor call reads one card from the current stream position. The
+                    // loop runs until the file is exhausted, so a file with several cards yields
+                    // several entries.
+                    vCard tmp = new vCard(Datei);
+                    if (tmp != null)
+                    {
+                        lst.Add(tmp);
+                    }
                 }
             }
 

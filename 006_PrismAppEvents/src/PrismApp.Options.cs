@@ -17,15 +17,15 @@ namespace PrismApp.Events
     // charger un fichier Xml
     public static T Load<T>(string fileName) where T : BindableOption, new()
     {
-      // Loads the named XML file; if it is missing or unreadable, writes a file of defaults there
-      // and returns that.
+      // Loads the named XML file; if it is missing, writes a file of defaults there and returns
+      // that. An unreadable file is kept, and the defaults are returned.
       T result = new T();
       if (File.Exists(fileName))
       {
         try
         {
-          // Any read or parse error falls through to the defaults path below, which overwrites the
-          // file.
+          // Any read or parse error falls through to the defaults path below, which leaves the
+          // existing file alone.
           using (StreamReader fs = new StreamReader(fileName, Encoding.UTF8))
           {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
@@ -51,11 +51,14 @@ namespace PrismApp.Events
       {
         Directory.CreateDirectory(path);
       }
-      using (StreamWriter fs = new StreamWriter(fileName, false, Encoding.UTF8))
+      if (!File.Exists(fileName))
       {
-        XmlSerializer serializer = new XmlSerializer(typeof(T));
-        //Write XML
-        serializer.Serialize(fs, result);
+        using (StreamWriter fs = new StreamWriter(fileName, false, Encoding.UTF8))
+        {
+          XmlSerializer serializer = new XmlSerializer(typeof(T));
+          //Write XML
+          serializer.Serialize(fs, result);
+        }
       }
       result.KonfigDatei = fileName;
       result.IsModified = false;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -28,7 +29,10 @@ namespace InfoMail.Tests
                 vm.CurrentAdress = vm.Adressen[0];
                 vm.DoAdresseCopy.Execute();
                 Assert.Equal( "anna_Kopie", vm.Adressen[1].NAME );
+                var gemeldet = new List<string>();
+                vm.PropertyChanged += ( s, e ) => gemeldet.Add( e.PropertyName );
                 vm.CurrentAdress = vm.Adressen[1];
+                Assert.Contains( "CurrentAdress", gemeldet );
                 vm.DoAdresseDel.Execute();
                 vm.DoAdresseNew.Execute();
                 Assert.Equal( new[] { "[Neu]", "anna", "bert" }, vm.Adressen.Select( a => a.NAME ) );

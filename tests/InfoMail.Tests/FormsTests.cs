@@ -130,6 +130,25 @@ namespace InfoMail.Tests
                 Assert.Equal( "smtp.neu.de", opt.SmtpServer );
                 Assert.Equal( new[] { "*@spam.de", "x@y.de" }, opt.Blacklist );
                 Assert.Equal( "info@firma.de", opt.InfoMail );
+
+                // without a sender the options are saved too
+                Danach( f =>
+                {
+                    Control<TextBox>( f, "txtMailServer" ).Text = "smtp.leer.de";
+                    Control<TextBox>( f, "txtFrom" ).Text = "";
+                    try
+                    {
+                        Control<Button>( f, "cmdOK" ).PerformClick();
+                    }
+                    catch
+                    {
+                        f.Close();
+                    }
+                } );
+                vm.DoEditProg.Execute();
+                opt = NotificationBase.Load<MailOptionen>( Path.Combine( dirs[0], IM_Defines.OPTION_DATEI ) );
+                Assert.Equal( "smtp.leer.de", opt.SmtpServer );
+                Assert.Equal( "", opt.InfoMail );
             }
         }
     }

@@ -55,6 +55,13 @@ namespace InfoMail.Tests
                 vm.DoGetCSVDatei.Execute();
                 vm.DoGetImportCSV.Execute();
                 Assert.Equal( "1 Adressen eingelesen", vm.StatusBar.InfoText );
+
+                // a mapping without the mail column imports nothing
+                u.Dialoge.Mapping = m => { m.EMail = ""; return m; };
+                u.Dialoge.Datei = Datei( u, "c.csv", "Name;Mail", "Muster;muster@firma.de" );
+                vm.DoGetCSVDatei.Execute();
+                vm.DoGetImportCSV.Execute();
+                Assert.Equal( "Keine Adressen eingelesen", vm.StatusBar.InfoText );
             }
         }
 
@@ -64,7 +71,7 @@ namespace InfoMail.Tests
             using ( var u = new MailUmgebung() )
             {
                 var dir = u.Konfig( "A" )[0];
-                u.Projekt( dir, u.Jahr, "P1", "alt@firma.de" );
+                u.Projekt( dir, u.Jahr, "P1", "alt@firma.de", "kaputt" );
                 var vm = u.ViewModel( "A" );
                 u.Dialoge.Datei = Datei( u, "liste.txt", "neu@firma.de", "", "ALT@firma.de", "kein-mail" );
 
@@ -73,7 +80,7 @@ namespace InfoMail.Tests
                 Assert.False( vm.DoMapCSV.CanExecute() );
                 Assert.True( vm.DoGetImportCSV.CanExecute() );
                 vm.DoGetImportCSV.Execute();
-                Assert.Equal( new[] { "alt@firma.de", "neu@firma.de" }, vm.Adressen.Select( a => a.EMAIL ) );
+                Assert.Equal( new[] { "alt@firma.de", "kaputt", "neu@firma.de" }, vm.Adressen.Select( a => a.EMAIL ) );
                 Assert.Equal( "1 Adressen eingelesen", vm.StatusBar.InfoText );
                 Assert.False( vm.DoGetImportCSV.CanExecute() );
             }
@@ -133,7 +140,7 @@ namespace InfoMail.Tests
             using ( var u = new MailUmgebung() )
             {
                 var dir = u.Konfig( "A" )[0];
-                var pfad = u.Projekt( dir, u.Jahr, "P1", "alt@firma.de" );
+                var pfad = u.Projekt( dir, u.Jahr, "Liste 1", "alt@firma.de" );
                 var vm = u.ViewModel( "A" );
                 Assert.False( vm.DoImportAdresse.CanExecute() );
                 vm.Lokal.ImportProg = Path.Combine( u.Basis, "import.sh" );

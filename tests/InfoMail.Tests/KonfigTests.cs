@@ -62,6 +62,7 @@ namespace InfoMail.Tests
                 Assert.Equal( 2, vm.Lokal.DirItems.Count );
                 u.Dialoge.Antwort = true;
                 vm.DoDelConfig.Execute();
+                Assert.Equal( "Zweit", vm.Lokal.CurrentMail.Key );
 
                 vm.DoSaveConfig.Execute();
                 var gelesen = InfoMailConfig.Load( "zweit" );

@@ -108,12 +108,21 @@ namespace InfoMail.Tests
         {
             using ( var u = new MailUmgebung() )
             {
-                var vm = ABC( u, out _ );
+                var vm = ABC( u, out var dir );
 
                 vm.Projekte.SelectedProjekt = "C";
 
                 Assert.Equal( "C", vm.CurrentProject.Name );
                 Assert.Equal( "c@mail.example", vm.Adressen.Single().EMAIL );
+
+                // an unreadable project file loads as an empty project of its folder
+                File.WriteAllText( Path.Combine( dir, u.Jahr.ToString(), "A", "MailInfo.pmx" ), "kaputt" );
+                vm.Projekte.SelectedProjekt = "A";
+                Assert.Equal( "A", vm.CurrentProject.Name );
+                Assert.Equal( "a@mail.example", vm.Adressen.Single().EMAIL );
+
+                // a year without projects selects none
+                Assert.False( vm.RefreshProjekte( u.Jahr + 1 ) );
             }
         }
 
@@ -173,6 +182,9 @@ namespace InfoMail.Tests
                 Assert.Empty( vm.CurrentProject.Dateien );
                 Assert.DoesNotContain( "*", vm.Titel );
                 Assert.False( vm.DoUndoProjekt.CanExecute() );
+
+                vm.Projekte.SelectedProjekt = "C";
+                Assert.Equal( "C", vm.CurrentProject.Name );
             }
         }
 
@@ -181,7 +193,7 @@ namespace InfoMail.Tests
         {
             using ( var u = new MailUmgebung() )
             {
-                var vm = ABC( u, out _ );
+                var vm = ABC( u, out var dir );
                 var pfad = vm.CurrentProject.ProjektPfad;
 
                 u.Dialoge.Antwort = false;
@@ -196,6 +208,13 @@ namespace InfoMail.Tests
 
                 vm.Projekte.SelectedProjekt = "C";
                 Assert.Equal( "C", vm.CurrentProject.Name );
+
+                // the year's last project gone: the last year's last project is loaded
+                u.Projekt( dir, u.Jahr - 1, "Alt" );
+                vm.DoDelProjekt.Execute();
+                vm.DoDelProjekt.Execute();
+                Assert.Equal( "Alt", vm.CurrentProject.Name );
+                Assert.Equal( u.Jahr - 1, vm.CurrentProject.Jahr );
             }
         }
 

@@ -48,7 +48,7 @@ namespace InfoMail.Model
 
 
         /// <summary>
-        /// Reads the project file; null when it is missing or unreadable.
+        /// Reads the project file; an empty project of that folder when it is missing or unreadable.
         /// </summary>
         public static Projekt Load( string Datei )
         {

@@ -50,11 +50,11 @@ namespace mailView.Dialog
             {
                 string Template = "";
                 int Jahr = DateTime.Now.Year;
-                // With no template selected, or a year that fails to convert, the exception is
-                // swallowed. The template stays empty, or the year stays the current year.
+                // With no template selected the template stays empty. A year that fails to
+                // convert is swallowed, and the year stays the current year.
                 try
                 {
-                    Template = cmbTemplates.SelectedItem.ToString();
+                    Template = cmbTemplates.SelectedItem?.ToString() ?? "";
                     Jahr = cmbJahre.SelectedValue.ToString().ToInt();
                 }
                 catch

@@ -172,11 +172,21 @@ namespace mailView.Forms
         }
 
 
+        /// <summary>
+        /// An empty or invalid address gives an empty sender instead of throwing, as ShowAdress
+        /// does.
+        /// </summary>
         private string GetAdress()
         {
-           
-            MailAddress neu = new MailAddress(txtFrom.Text, this.txtShow.Text);
-            this.txtMailInfo.Text = neu.ToString();
+            try
+            {
+                MailAddress neu = new MailAddress(txtFrom.Text, this.txtShow.Text);
+                this.txtMailInfo.Text = neu.ToString();
+            }
+            catch
+            {
+                this.txtMailInfo.Text = "";
+            }
 
             return txtMailInfo.Text;
         }

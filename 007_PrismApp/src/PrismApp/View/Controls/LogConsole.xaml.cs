@@ -29,8 +29,9 @@ namespace PrismApp.View.Controls
 
       if ( statement != null )
       {
-        // Each new value is trimmed and appended as one list line; blank values add nothing.
-        string item = e.NewValue.ToString().Trim();
+        // Each new value is trimmed and appended as one list line; blank or null values add
+        // nothing.
+        string item = ( e.NewValue ?? "" ).ToString().Trim();
         if ( item != null && item.Length > 0 )
         {
           // The marker "@@@" clears the console instead of being logged.

@@ -17,7 +17,7 @@ namespace PrismApp.View.Dialog
 
 			// A filter without "|" is a bare extension, e.g. "csv" becomes "csv Dateien
 			// (*.csv)|*.csv|Alle (*.*)|*.*".
-			if (filter.Contains("|"))
+			if (fltr.Contains("|"))
 			{
 				fltr = filter;
 			}

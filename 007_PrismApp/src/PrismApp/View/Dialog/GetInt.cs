@@ -13,11 +13,12 @@ namespace PrismApp.View.Dialog
 		{
 			// The text argument is never passed to the form; only caption, standard, max and min
 			// reach it.
-			FrmInt frg = new FrmInt( caption, standard, max, min );
-
-			if ( frg.ShowDialog() == System.Windows.Forms.DialogResult.OK )
+			using ( FrmInt frg = new FrmInt( caption, standard, max, min ) )
 			{
-				return ( frg.getResult() );
+				if ( frg.ShowDialog() == System.Windows.Forms.DialogResult.OK )
+				{
+					return ( frg.getResult() );
+				}
 			}
 			// On Cancel the caller's own default comes back unclamped.
 			return standard;

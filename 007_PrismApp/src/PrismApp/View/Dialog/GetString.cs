@@ -26,11 +26,12 @@ namespace PrismApp.View.Dialog
 		{
 			// FrmString takes the default first and the prompt second, the reverse of this
 			// method's parameters.
-			var frg = new FrmString( standard, text, caption );
-			
-			if ( frg.ShowDialog() == DialogResult.OK )
+			using ( var frg = new FrmString( standard, text, caption ) )
 			{
-				return ( frg.getResult() );
+				if ( frg.ShowDialog() == DialogResult.OK )
+				{
+					return ( frg.getResult() );
+				}
 			}
 			// A cancelled dialog returns the supplied default, so the caller cannot tell cancel
 			// from an unchanged entry.
