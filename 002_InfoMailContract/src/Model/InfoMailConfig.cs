@@ -73,7 +73,7 @@ namespace InfoMail.Model
         /// </summary>
         public static InfoMailConfig Load( string Key )
         {
-            var cfg = Load<InfoMailConfig>( IM_Util.LokalConfigDatei() ) ?? new InfoMailConfig();
+            var cfg = Load<InfoMailConfig>( IM_Util.LokalConfigDatei() );
             cfg.SetCurrentMail( Key );
             cfg.ResetModified();
             return cfg;
@@ -91,7 +91,7 @@ namespace InfoMail.Model
 
             if ( item.Dir != null )
             {
-                item.Optionen = Load<MailOptionen>( Path.Combine( item.Dir, IM_Defines.OPTION_DATEI ) ) ?? new MailOptionen();
+                item.Optionen = Load<MailOptionen>( Path.Combine( item.Dir, IM_Defines.OPTION_DATEI ) );
                 item.Optionen.Root = item.Dir;
             }
 

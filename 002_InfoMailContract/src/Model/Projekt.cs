@@ -53,15 +53,12 @@ namespace InfoMail.Model
         public static Projekt Load( string Datei )
         {
             var prj = Load<Projekt>( Datei );
-            if ( prj != null )
-            {
-                prj.ProjektPfad = Path.GetDirectoryName( Datei );
-                prj.Name = Path.GetFileName( prj.ProjektPfad );
-                prj.Jahr = Path.GetFileName( Path.GetDirectoryName( prj.ProjektPfad ) ).ToInt();
-                prj.DateiHTML = ErsteDatei( prj.ProjektPfad, "*.htm*" );
-                prj.DateiTXT = ErsteDatei( prj.ProjektPfad, "*.txt" );
-                prj.ResetModified();
-            }
+            prj.ProjektPfad = Path.GetDirectoryName( Datei );
+            prj.Name = Path.GetFileName( prj.ProjektPfad );
+            prj.Jahr = Path.GetFileName( Path.GetDirectoryName( prj.ProjektPfad ) ).ToInt();
+            prj.DateiHTML = ErsteDatei( prj.ProjektPfad, "*.htm*" );
+            prj.DateiTXT = ErsteDatei( prj.ProjektPfad, "*.txt" );
+            prj.ResetModified();
 
             return prj;
         }
