@@ -7,7 +7,6 @@ using System.Net.Mail;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 
@@ -51,18 +50,16 @@ namespace InfoMail.Contract
       {
         File.Delete(FileName);
       }
-      catch (Exception e)
+      catch
       {
-        string s = e.Message;
         try
         {
           File.SetAttributes(FileName, FileAttributes.Normal);
 
           File.Delete(FileName);
         }
-        catch (Exception f)
+        catch
         {
-          s = f.Message;
         }
       }
 
@@ -267,8 +264,7 @@ namespace InfoMail.Contract
     /// <returns></returns>
     public static string NewGuid()
     {
-      Guid neu = new Guid();
-      neu = Guid.NewGuid();
+      Guid neu = Guid.NewGuid();
 
       string erg = neu.ToString();
       if (erg.Length == 38)
@@ -495,7 +491,7 @@ namespace InfoMail.Contract
 
             foreach (XElement element2 in element.Elements())
             {
-              string s1 = element2.Value?.ToString().TrimEnd();
+              string s1 = element2.Value?.TrimEnd();
               novi = false;
 
               switch (element2.Name.ToString())
@@ -614,7 +610,6 @@ namespace InfoMail.Contract
 
       if (DateiName.Length > 0)
       {
-        List<string> imail = new List<string>();
         if (File.Exists(DateiName))
         {
           endErg = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Adresse>>(File.ReadAllText(DateiName));
@@ -959,10 +954,6 @@ namespace InfoMail.Contract
 
       if (FileName.Length > 0)
       {
-        XmlWriterSettings settingsX = new XmlWriterSettings();
-        settingsX.Indent = true;
-        settingsX.IndentChars = "  ";
-
         if (File.Exists(FileName))
         {
           // The old file is deleted first, so if serialization fails there is no file left and no

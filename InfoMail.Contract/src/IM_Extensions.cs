@@ -282,8 +282,8 @@ namespace InfoMail.Contract
                             if ( ll.ADR_ID.Length > 0 )
                                 xml.WriteElementString( "ADR_ID", ll.ADR_ID );
 
-                            if ( ll.ADR_TYP.ToString().Length > 0 )
-                                xml.WriteElementString( "ADR_TYP", ll.ADR_TYP.ToString() );
+                            if ( ll.ADR_TYP.Length > 0 )
+                                xml.WriteElementString( "ADR_TYP", ll.ADR_TYP );
 
                             if ( ll.ANREDE.Length > 0 )
                                 xml.WriteElementString( "ANREDE", ll.ANREDE );

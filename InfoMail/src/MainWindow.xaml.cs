@@ -18,13 +18,11 @@ namespace InfoMail
         public static T XmlLoad<T>( string fileName) where T : class, new() {
             if (File.Exists(fileName)) {
 
-                new T();
                 using (StreamReader r = new StreamReader(fileName, Encoding.UTF8)) {
                     try {
                         return new XmlSerializer(typeof(T)).Deserialize(r) as T;
                     }
-                    catch (Exception e) {
-                        _ = e.Message;
+                    catch {
                     }
                 }
             }
@@ -49,10 +47,8 @@ namespace InfoMail
                         cfg = (InfoMailConfig)new XmlSerializer(cfg.GetType()).Deserialize(r);
                     }
                 }
-                catch (Exception e)
+                catch
                 {
-                    _ = e.Message;
-
                 }
             }
             return cfg;

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Text;
-using System.Xml;
 using System.Xml.Serialization;
 using System;
 using Prism.Mvvm;
@@ -36,9 +35,8 @@ namespace PrismApp.Events
             return result;
           }
         }
-        catch (Exception ex)
+        catch
         {
-          string message = ex.Message;
         }
       }
       // A fresh object, so nothing partly deserialized is kept.
@@ -122,9 +120,6 @@ namespace PrismApp.Events
         fileName = KonfigDatei;
       if (fileName.Length > 0)
       {
-        XmlWriterSettings settings = new XmlWriterSettings();
-        settings.Indent = true;
-        settings.IndentChars = "  ";
         if (File.Exists(fileName))
           File.Delete(fileName);
         using (StreamWriter fs = new StreamWriter(fileName, false, Encoding.UTF8))

@@ -612,7 +612,6 @@ namespace mailViewModel
             set
             {
                 SetProperty(ref _currentProject, value);
-                bool mody =  _currentProject.IsModified;
             }
         }
 
@@ -705,7 +704,7 @@ namespace mailViewModel
                 {
                     if (Lokal?.CurrentMail?.Key?.Length > 0)
                     {
-                        s = s + "   [" + Lokal?.CurrentMail?.Dir.ToString() + "]";
+                        s = s + "   [" + Lokal?.CurrentMail?.Dir + "]";
                     }
                 }
 
@@ -801,8 +800,6 @@ namespace mailViewModel
 
         public bool LoadConfig(string Key = "")
         {
-            bool LfdSeq = false;
-
             if (Key.Length == 0)
             {
                 // Without an explicit key, the first command-line argument is used. Index 0 is the
@@ -840,8 +837,6 @@ namespace mailViewModel
                     // more than zero. The file is deleted afterwards.
                     if (IM_Extensions.IsFile(bFileName))
                     {
-                        int anz = Lokal.CurrentMail.Optionen.Blacklist.Count;
-
                         string[] blz = File.ReadAllLines(bFileName);
                         if ((blz != null) && (blz.Length > 0))
                         {
@@ -850,8 +845,6 @@ namespace mailViewModel
                                 Lokal.CurrentMail.Optionen.Save("");
                             }
                         }
-
-                        anz = Lokal.CurrentMail.Optionen.Blacklist.Count;
 
                         IM_Util.FDel(bFileName);
                     }
@@ -863,7 +856,6 @@ namespace mailViewModel
                     try
                     {
                         _csvImport = NotificationBase.Load<csvOptionen>(cFileName);
-                        int anzImport = csvImport.ConfigImports.Count;
                     }
                     catch
                     {
@@ -912,15 +904,13 @@ namespace mailViewModel
                         Projekte.SelectedProjekt = Projekte.GetLastProjekt();
                     }
 
-                    Projekte.ProjektExist(); 
-
                     // Returns true only when the mail directory exists. Otherwise the title is
                     // refreshed and false returned.
                     return true;
                 }
             }
             RaisePropertyChanged(nameof(Titel));
-            return LfdSeq;
+            return false;
         }
 
         public string TestLizenz(string mail, string nummer, int version)
@@ -2273,13 +2263,12 @@ namespace mailViewModel
             // A null or empty name removes nothing.
             if (arg != null)
             {
-                n = arg.ToString();
+                n = arg;
             }
 
-            int anz = 0;
             if (n.Length > 0)
             {
-                anz = CurrentProject.RemoveAnhang(n);
+                CurrentProject.RemoveAnhang(n);
             }
         }
 
@@ -2525,9 +2514,9 @@ namespace mailViewModel
                 this.worker.DoWork -= worker_DoWork;
                 this.worker.RunWorkerCompleted -= worker_RunWorkerCompleted;
                 this.worker.ProgressChanged -= worker_ProgressChanged;
-                this.worker.DoWork += new DoWorkEventHandler(worker_DoWork);
+                this.worker.DoWork += worker_DoWork;
                 this.worker.RunWorkerCompleted += worker_RunWorkerCompleted;
-                this.worker.ProgressChanged += new ProgressChangedEventHandler(worker_ProgressChanged);
+                this.worker.ProgressChanged += worker_ProgressChanged;
                 this.worker.WorkerReportsProgress = true;
                 // canMail is false until the run has completed.
                 this.worker.RunWorkerAsync();
@@ -2550,7 +2539,7 @@ namespace mailViewModel
             // Percentage is taken over the whole address list, not over the batch. With 200
             // addresses, pos 49 gives (50 * 100) / 200 = 25. Integer division truncates, so pos 0
             // of 300 gives 0.
-            int proz = (int)(((pos + 1) * 100) / this.Adressen.Count);
+            int proz = ((pos + 1) * 100) / this.Adressen.Count;
 
             if (proz > 100)
             {
@@ -2587,7 +2576,7 @@ namespace mailViewModel
             {
                 // Gesendet is called back per mail with a success flag, the position and the
                 // address, and drives the progress display.
-                mailer.Mailen = new Action<bool, int, string>(Gesendet);
+                mailer.Mailen = Gesendet;
                 erfolg = mailer.StartMail(this.CurrentProject, this.workAdr);
                 sError = mailer.Error;
 

@@ -18,7 +18,6 @@ namespace mailView.Controls
 
         private void Button_IsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            string ert = "AS" + "w";
         }
     }
 }

@@ -318,7 +318,7 @@ namespace mailView.Forms
             }
             // Sorted with the default string comparison, so the saved list order does not depend
             // on the order typed.
-            Black =(from akt in Black.Cast<string>() orderby akt select akt).ToList();
+            Black =(from akt in Black orderby akt select akt).ToList();
 
             if (Black.Count>0)
             {
