@@ -401,7 +401,7 @@ namespace InfoMail.Contract
 
     public static string LokalConfigDatei()
     {
-      return Path.Combine(CommonData, "InfoMail", "MailInfo.Config");
+      return Path.Combine(CommonData, "InfoMail", IM_Defines.CONFIG_DATEI);
     }
 
     public static List<Adresse> MakeAdressen()
@@ -428,14 +428,14 @@ namespace InfoMail.Contract
     {
       List<Adresse> anwe = new List<Adresse>();
 
-      string fileJson = Path.Combine(Pfad, "Mail_Adressen.json");
+      string fileJson = Path.Combine(Pfad, IM_Defines.MX_ADR_JSON);
       if (IM_Extensions.IsFile(fileJson))
       {
         anwe = LoadAdressenJSON(fileJson);
       }
       else
       {
-        string fileXML = Path.Combine(Pfad, "Mail_Adressen.xml");
+        string fileXML = Path.Combine(Pfad, IM_Defines.MX_ADRESSEN);
         if (IM_Extensions.IsFile(fileXML))
         {
           anwe = LoadAdressenXML(fileXML);

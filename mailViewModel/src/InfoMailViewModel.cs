@@ -788,7 +788,7 @@ namespace mailViewModel
                 // so shutdown goes on.
                 if (Lokal.CurrentMail.Optionen.IsModified)
                 {
-                    string pFile = Path.Combine(Lokal.CurrentMail.Optionen.Root, "MailOptionen.Config");
+                    string pFile = Path.Combine(Lokal.CurrentMail.Optionen.Root, IM_Defines.OPTION_DATEI);
                     Lokal.CurrentMail.Optionen.Save(pFile);
                 }
             }
@@ -851,7 +851,7 @@ namespace mailViewModel
                     #endregion
                     // csvImport
 
-                    string cFileName = Path.Combine(Lokal.CurrentMail.Dir, "csvImport.Config");
+                    string cFileName = Path.Combine(Lokal.CurrentMail.Dir, IM_Defines.CSV_DATEI);
                     // A missing or unreadable csvImport.Config gives empty import settings.
                     try
                     {
@@ -979,14 +979,14 @@ namespace mailViewModel
         {
             // Returns true when either the options or the CSV settings were saved.
             bool lfdRes = false;
-            string cFileName = Path.Combine(Lokal.CurrentMail.Dir, "MailOptionen.Config");
+            string cFileName = Path.Combine(Lokal.CurrentMail.Dir, IM_Defines.OPTION_DATEI);
             if ((Lokal.CurrentMail.Optionen != null) && (Lokal.CurrentMail.Optionen.IsModified))
             {
                 lfdRes = Lokal.CurrentMail.Optionen.Save(cFileName);
             }
             if (csvImport != null)
             {
-                cFileName = Path.Combine(Lokal.CurrentMail.Dir, "csvImport.Config");
+                cFileName = Path.Combine(Lokal.CurrentMail.Dir, IM_Defines.CSV_DATEI);
                 if (csvImport.Save(cFileName) == true)
                 {
                     lfdRes = true;
@@ -1010,7 +1010,7 @@ namespace mailViewModel
                 Projektpfad = Path.Combine(Projektpfad, year.ToString());
                 Projektpfad = Path.Combine(Projektpfad, lfdName);
                 // The project file lives at <mail dir>\<year>\<project>\MailInfo.pmx.
-                Projektpfad = Path.Combine(Projektpfad, "MailInfo.pmx");
+                Projektpfad = Path.Combine(Projektpfad, IM_Defines.PRJ_DATEI);
                 if (File.Exists(Projektpfad))
                 {
                     CurrentProject = Projekt.Load(Projektpfad);
@@ -1082,7 +1082,7 @@ namespace mailViewModel
                 string prjpath = Path.Combine(pFile, name);
                 IM_Util.MakePath(prjpath);
 
-                pFile = Path.Combine(prjpath, "MailInfo.pmx");
+                pFile = Path.Combine(prjpath, IM_Defines.PRJ_DATEI);
                 Projekt newProj = new Projekt();
                 newProj.Save(pFile);
 
@@ -1517,7 +1517,7 @@ namespace mailViewModel
 
                     this.csvImport.LastImportFile = this.csvImport.AktImportFile;
 
-                    string pFile = Path.Combine(Lokal.CurrentMail.Optionen.Root, "csvImport.Config");
+                    string pFile = Path.Combine(Lokal.CurrentMail.Optionen.Root, IM_Defines.CSV_DATEI);
                     this.csvImport.Save(pFile);
 
                     DoGetImportCSV.RaiseCanExecuteChanged();

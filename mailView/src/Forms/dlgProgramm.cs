@@ -327,7 +327,7 @@ namespace mailView.Forms
 
             // The mail options are saved to MailOptionen.Config under Root every time; the local
             // configuration is written only when IsModified is set.
-            string Datei = System.IO.Path.Combine(My.Lokal.CurrentMail.Optionen.Root, "MailOptionen.Config");
+            string Datei = System.IO.Path.Combine(My.Lokal.CurrentMail.Optionen.Root, IM_Defines.OPTION_DATEI);
             My.Lokal.CurrentMail.Optionen.Save(Datei);
 
 
