@@ -167,7 +167,7 @@ namespace InfoMail.Contract
       return 0;
     }
 
-    public static bool FileKopieren(string sourceFile, string destFile, bool Neuer = true, bool Verifiy = true)
+    public static bool FileKopieren(string sourceFile, string destFile, bool Neuer = true, bool Verify = true)
     {
       bool status = sourceFile.Length > 0 && destFile.Length > 0;
       DateTime destTime = DateTime.MinValue;
@@ -216,7 +216,7 @@ namespace InfoMail.Contract
         }
       }
 
-      if (status & Verifiy)
+      if (status & Verify)
       {
         long destLen = 0, sourceLen = 0;
 
@@ -337,13 +337,13 @@ namespace InfoMail.Contract
     /// <returns></returns>
     public static string GetQuavatorInfoMail()
     {
-      string Passwort = GetQuavatorRoot();
+      string Root = GetQuavatorRoot();
 
-      if (Directory.Exists(Passwort))
+      if (Directory.Exists(Root))
       {
         // The whole tree is searched and the first InfoMail folder found is returned; which one
         // comes first depends on file system order.
-        string[] p = Directory.GetDirectories(Passwort, "InfoMail", SearchOption.AllDirectories);
+        string[] p = Directory.GetDirectories(Root, "InfoMail", SearchOption.AllDirectories);
         return p.Length > 0 ? p[0] : "";
       }
 
@@ -632,7 +632,7 @@ namespace InfoMail.Contract
         if (File.Exists(DateiName))
         {
           string[] eMails = File.ReadAllLines(DateiName);
-          foreach (string tel in eMails)
+          foreach (string zeile in eMails)
           {
             novi = false;
             string status = "";
@@ -641,7 +641,7 @@ namespace InfoMail.Contract
 
             try
             {
-              MailAddress eMail = new System.Net.Mail.MailAddress(tel);
+              MailAddress eMail = new System.Net.Mail.MailAddress(zeile);
               MailAdresse = eMail.Address;
               DisplayAdresse = eMail.DisplayName;
               if (imail.Contains(MailAdresse.ToUpper()))

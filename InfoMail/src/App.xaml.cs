@@ -71,7 +71,7 @@ namespace InfoMail
         /// Appends message and stack trace for the exception and then each inner cause, outermost
         /// first, into the same builder.
         /// </summary>
-        StringBuilder GetEception(StringBuilder akt,Exception E) {
+        StringBuilder GetException(StringBuilder akt,Exception E) {
             
             string s = E.Message + Environment.NewLine + E.StackTrace.ToString();
             akt.AppendLine(s);
@@ -79,7 +79,7 @@ namespace InfoMail
             if (E.InnerException == null) { 
                 sb = akt ;
             } else {
-                sb = GetEception(akt,E.InnerException);
+                sb = GetException(akt,E.InnerException);
             }
             return sb;
         }
@@ -90,7 +90,7 @@ namespace InfoMail
 
 
             
-            string s =  GetEception(sb,  e.Exception).ToString() ;
+            string s =  GetException(sb,  e.Exception).ToString() ;
             Clipboard.SetText(s);
             MessageBox.Show(s,"woy Fehler");
           

@@ -1495,8 +1495,8 @@ namespace mailViewModel
                 }
                 else
                 {
-                    newMap.FelderNamen = _CSV.FeldNamen;
-                    newMap.Separator = _CSV.Seperator;
+                    newMap.FelderNamen = _CSV.Felder;
+                    newMap.Separator = _CSV.Separator;
                     newMap.Bezeichnung = _CSV.Bezeichnung;
                     newMap.Default();
                 }

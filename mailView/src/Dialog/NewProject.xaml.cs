@@ -45,8 +45,8 @@ namespace mailView.Dialog
         {
             // A name that is empty after trimming trailing whitespace closes the dialog without
             // creating a project, and DialogResult stays unset.
-            string Mail = txtProjekt.Text.TrimEnd(Array.Empty<char>());
-            if (Mail.Length > 0)
+            string ProjektName = txtProjekt.Text.TrimEnd(Array.Empty<char>());
+            if (ProjektName.Length > 0)
             {
                 string Template = "";
                 int Jahr = DateTime.Now.Year;
@@ -60,7 +60,7 @@ namespace mailView.Dialog
                 catch
                 {
                 }
-                VM.NewProjekt(Mail, Jahr, Template);
+                VM.NewProjekt(ProjektName, Jahr, Template);
                 this.DialogResult = true;
             }
             this.Close();

@@ -19,7 +19,7 @@ namespace InfoMail.Model.CSV
         /// </summary>
         public bool Open( string file )
         {
-            Seperator = default( char );
+            Separator = default( char );
             Felder = new List<string>();
             Bezeichnung = "";
             Data = null;
@@ -43,18 +43,18 @@ namespace InfoMail.Model.CSV
             {
                 if ( ersteZeile.IndexOf( c ) >= 0 )
                 {
-                    Seperator = c;
+                    Separator = c;
                     break;
                 }
             }
 
             Data = new DataTable();
 
-            if ( Seperator != default( char ) )
+            if ( Separator != default( char ) )
             {
                 // Kopfzeile: Spaltennamen, die Zeile selbst kennzeichnet das Layout.
                 Bezeichnung = ersteZeile;
-                foreach ( var feld in ersteZeile.Split( Seperator ) )
+                foreach ( var feld in ersteZeile.Split( Separator ) )
                 {
                     var name = OhneQuotes( feld );
                     Felder.Add( name );
@@ -63,7 +63,7 @@ namespace InfoMail.Model.CSV
 
                 foreach ( var zeile in nichtLeer.Skip( 1 ) )
                 {
-                    var werte = zeile.Split( Seperator );
+                    var werte = zeile.Split( Separator );
                     var row = Data.NewRow();
                     for ( int i = 0; i < Data.Columns.Count; i++ )
                         row[i] = i < werte.Length ? OhneQuotes( werte[i] ) : "";
@@ -98,11 +98,9 @@ namespace InfoMail.Model.CSV
         /// <summary>
         /// Trennzeichen der Datei; (char)0 bei einer einfachen Liste.
         /// </summary>
-        public char Seperator { get; private set; }
+        public char Separator { get; private set; }
 
         public List<string> Felder { get; private set; } = new List<string>();
-
-        public List<string> FeldNamen => Felder;
 
         /// <summary>
         /// Die Kopfzeile; kennzeichnet das Layout für gespeicherte Zuordnungen.

@@ -27,7 +27,7 @@ namespace PrismView.View
 		public AppStatusBar(IEventAggregator eventAggregator) : this()
 		{
       _eventAggregator = eventAggregator;
-      _eventAggregator.GetEvent<StatusItemEvent>().Subscribe( OnSubscripe );
+      _eventAggregator.GetEvent<StatusItemEvent>().Subscribe( OnSubscribe );
 
 			// The callback runs every 10 ms on a pool thread though the display only shows
 			// minutes.
@@ -46,7 +46,7 @@ namespace PrismView.View
 			txtZeit.Text = System.DateTime.Now.ToShortTimeString();
 		}
 
-    private void OnSubscripe( StatusItem obj )
+    private void OnSubscribe( StatusItem obj )
     {
       // A null field leaves the current text in place, so a publisher can update one part alone.
       if ( obj.Info != null )
