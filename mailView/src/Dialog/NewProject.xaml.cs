@@ -45,7 +45,7 @@ namespace mailView.Dialog
         {
             // A name that is empty after trimming trailing whitespace closes the dialog without
             // creating a project, and DialogResult stays unset.
-            string ProjektName = txtProjekt.Text.TrimEnd(Array.Empty<char>());
+            string ProjektName = txtProjekt.Text.TrimEnd();
             if (ProjektName.Length > 0)
             {
                 string Template = "";
